@@ -318,10 +318,10 @@ namespace Core.Weldatia.SaleCommon
                 strIndex += num;
 
                 // Lower groups that are all zeros get no 万 or 亿. The leftmost group always gets
-                // its unit, and group 1 gets 元.
+                // its unit, and group 1 always gets 元, even when it is all zeros.
                 if (j < last) //最后一组或者非连续0，不添加大单位
                 {
-                    if (System.Convert.ToInt32(temp) != 0)
+                    if (System.Convert.ToInt32(temp) != 0 || j == 1)
                     {
                         strTemp += strDomainArray[j - 1];
                     }
