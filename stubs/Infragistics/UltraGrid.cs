@@ -60,7 +60,7 @@ namespace Infragistics.Win.UltraWinGrid
             get
             {
                 ColumnFiltersCollection filters = _grid.DisplayLayout.Bands[0].ColumnFilters;
-                return Views.Count(v => filters.All(f => Equals(v[f.Key].ToString(), f.Value.ToString())));
+                return Views.Count(v => filters.All(f => v[f.Key].ToString() == f.Value.ToString()));
             }
         }
     }
