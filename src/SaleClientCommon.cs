@@ -120,9 +120,8 @@ namespace Core.Weldatia.SaleCommon
          
         public object GetNumberOrNull(object obj)
         {
-            // Null is not handled here, so Convert.ToSingle(null) gives 0. Text that cannot be
-            // converted gives null.
-            if (obj == System.DBNull.Value)
+            // Null, DBNull and text that cannot be converted give null.
+            if (obj == null || obj == System.DBNull.Value)
                 return null;
             else
             {
@@ -175,12 +174,13 @@ namespace Core.Weldatia.SaleCommon
         /// <returns></returns>
         public DateTime ConvertObjectToDateTime(object obj)
         {
-            // 2000-01-01 is the fallback for a value that cannot be converted. Callers should
-            // treat that date as meaning no value.
+            // 2000-01-01 is the fallback for null or a value that cannot be converted. Callers
+            // should treat that date as meaning no value.
             DateTime dtReturnDateTime = new DateTime(2000, 1, 1);
             try
             {
-                dtReturnDateTime = System.Convert.ToDateTime(obj);
+                if (obj != null)
+                    dtReturnDateTime = System.Convert.ToDateTime(obj);
             }
             catch
             {
@@ -305,7 +305,7 @@ namespace Core.Weldatia.SaleCommon
                     else
                     {
                         //如果是壹拾，则特殊处理,首间隔第一位不添加 壹
-                        if (!(t == 1 && strTemp.EndsWith(strLetterArray[0]) | strTemp.Length == 0 && i == temp_len - 2))
+                        if (!(t == 1 && strTemp.Length == 0 && i == temp_len - 2))
                         {
                             strTemp += strLetterArray[t];
                         }
@@ -455,8 +455,7 @@ namespace Core.Weldatia.SaleCommon
                 }
             }
 
-            // A load or create failure is only written to the console. The caller gets no
-            // exception, and no form opens.
+            // A load or create failure is shown to the user, and no form opens.
             try
             {
                 // 加载程序集
@@ -476,7 +475,7 @@ namespace Core.Weldatia.SaleCommon
             }
             catch (Exception ex)
             {
-                Console.WriteLine(ex.Message);
+                MessageBox.Show(ex.Message);
             }
         }
 

@@ -13,6 +13,7 @@ namespace Core.Weldatia.SaleCommon.Tests
         [InlineData("100500000", "壹佰万伍仟元零角零分")]
         [InlineData("1000500", "壹万零伍元零角零分")]
         [InlineData("1500", "拾伍元零角零分")]
+        [InlineData("101000", "壹仟零壹拾元零角零分")]
         [InlineData("1000000000", "壹仟万元零角零分")]
         [InlineData("10000000", "拾万元零角零分")]
         [InlineData("", "零元整")]
@@ -58,7 +59,7 @@ namespace Core.Weldatia.SaleCommon.Tests
 
             Assert.Null(_common.GetNumberOrNull(DBNull.Value));
             Assert.Null(_common.GetNumberOrNull("abc"));
-            Assert.Equal(0f, _common.GetNumberOrNull(null));
+            Assert.Null(_common.GetNumberOrNull(null));
             Assert.Equal(2.5f, _common.GetNumberOrNull("2.5"));
 
             Assert.Equal(0m, _common.GetDecimal(null));

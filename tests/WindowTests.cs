@@ -30,7 +30,8 @@ namespace Core.Weldatia.SaleCommon.Tests
                 Assert.Equal(2, main.MdiChildren.Length);
                 Assert.Same(first, main.ActiveMdiChild);
 
-                _common.OpenOtherAssemblyForm(main, "K3", "Core.Weldatia.SaleCommon.Tests", "NoSuchForm", "无");
+                TestHelp.Answer(f => { if (f != main && !(f is FrmBase)) f.Close(); },
+                    () => _common.OpenOtherAssemblyForm(main, "K3", "Core.Weldatia.SaleCommon.Tests", "NoSuchForm", "无"));
                 Assert.Equal(2, main.MdiChildren.Length);
             }
         }
