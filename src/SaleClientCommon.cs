@@ -342,17 +342,17 @@ namespace Core.Weldatia.SaleCommon
                 if (_htNumKeyCode == null)
                 {
                     _htNumKeyCode = new Hashtable();
-                    _htNumKeyCode.Add(96, 96);
-                    _htNumKeyCode.Add(97, 97);
-                    _htNumKeyCode.Add(98, 98);
-                    _htNumKeyCode.Add(99, 99);
-                    _htNumKeyCode.Add(100, 100);
-                    _htNumKeyCode.Add(101, 101);
-                    _htNumKeyCode.Add(102, 102);
-                    _htNumKeyCode.Add(103, 103);
-                    _htNumKeyCode.Add(104, 104);
-                    _htNumKeyCode.Add(105, 105);
-                    _htNumKeyCode.Add(190, 190);
+                    _htNumKeyCode.Add((int)Keys.NumPad0, (int)Keys.NumPad0);
+                    _htNumKeyCode.Add((int)Keys.NumPad1, (int)Keys.NumPad1);
+                    _htNumKeyCode.Add((int)Keys.NumPad2, (int)Keys.NumPad2);
+                    _htNumKeyCode.Add((int)Keys.NumPad3, (int)Keys.NumPad3);
+                    _htNumKeyCode.Add((int)Keys.NumPad4, (int)Keys.NumPad4);
+                    _htNumKeyCode.Add((int)Keys.NumPad5, (int)Keys.NumPad5);
+                    _htNumKeyCode.Add((int)Keys.NumPad6, (int)Keys.NumPad6);
+                    _htNumKeyCode.Add((int)Keys.NumPad7, (int)Keys.NumPad7);
+                    _htNumKeyCode.Add((int)Keys.NumPad8, (int)Keys.NumPad8);
+                    _htNumKeyCode.Add((int)Keys.NumPad9, (int)Keys.NumPad9);
+                    _htNumKeyCode.Add((int)Keys.OemPeriod, (int)Keys.OemPeriod);
                 }
                 return _htNumKeyCode;
             }
