@@ -151,17 +151,17 @@ namespace Core.Weldatia.SaleCommon
             // Null, DBNull and any value that cannot be converted all give 0, so a bad value
             // cannot be told apart from a real zero.
             if (obj == null || obj == System.DBNull.Value)
-                return new decimal(0);
+                return 0m;
             else
             {
-                decimal dcReturn = new decimal(0);
+                decimal dcReturn = 0m;
                 try
                 {
                     dcReturn = System.Convert.ToDecimal(obj);
                 }
                 catch
                 {
-                    dcReturn = new decimal(0);
+                    dcReturn = 0m;
                 }
                 return dcReturn;
             }
